@@ -1,0 +1,32 @@
+using UnityEngine;
+using UnityEngine.UI;
+
+public class GetStar : MonoBehaviour
+{
+    public int StarIndex;
+	public GetStar()
+	{
+	}
+    void OnTriggerEnter(Collider collider)
+    {
+        GameObject collidedWith = collider.gameObject;
+        if (collidedWith.tag == "Player" )
+        {
+            // An HUD icon named "Achivement" plus StarIndex must exist; it is recoloured to show
+            // the star was taken.
+            GameObject iStar = GameObject.Find("Achivement" + System.Convert.ToString(StarIndex));
+            Image a = iStar.GetComponent<Image>();
+
+           Color _yourColor;
+            _yourColor = new Color();
+
+       Color.TryParseHexString("#00D4FFFF", ref _yourColor);
+
+         a.color =_yourColor ;
+
+            // Counted per attempt; UI resets this value and reads it when the level is finished.
+            PlayerPrefs.SetInt("CountOfStars", PlayerPrefs.GetInt("CountOfStars") + 1);
+            Destroy(gameObject);
+        }
+    }
+}
