@@ -20,7 +20,7 @@ public class GetStar : MonoBehaviour
            Color _yourColor;
             _yourColor = new Color();
 
-       Color.TryParseHexString("#00D4FFFF", ref _yourColor);
+       Color.TryParseHexString("#00D4FFFF", out _yourColor);
 
          a.color =_yourColor ;
 
