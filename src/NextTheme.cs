@@ -1,7 +1,8 @@
 using UnityEngine;
 
 /// <summary>
-/// Theme switch button handler; Next currently has an empty body.
+/// Theme switch button handler; Next steps the saved BallThemeId forward, up to the last of
+/// CountOfThemes.
 /// </summary>
 public class NextTheme : MonoBehaviour
 {
@@ -12,5 +13,7 @@ public class NextTheme : MonoBehaviour
     private GameObject tmp;
     public void Next()
     {
+        if (PlayerPrefs.GetInt("BallThemeId") < PlayerPrefs.GetInt("CountOfThemes") - 1)
+            PlayerPrefs.SetInt("BallThemeId", PlayerPrefs.GetInt("BallThemeId") + 1);
     }
 }

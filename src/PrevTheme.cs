@@ -1,7 +1,7 @@
 using UnityEngine;
 
 /// <summary>
-/// Theme switch button handler; Prev currently has an empty body.
+/// Theme switch button handler; Prev steps the saved BallThemeId back, down to the first theme.
 /// </summary>
 public class PrevTheme : MonoBehaviour
 {
@@ -15,5 +15,7 @@ public class PrevTheme : MonoBehaviour
     }
     public void Prev()
     {
+        if (PlayerPrefs.GetInt("BallThemeId") > 0)
+            PlayerPrefs.SetInt("BallThemeId", PlayerPrefs.GetInt("BallThemeId") - 1);
     }
 }

@@ -98,6 +98,18 @@ public class MenuTests
     }
 
     [Fact]
+    public void ThemeArrowsStepTheSavedThemeWithinTheCount()
+    {
+        string shown = Play("click ShowThemes\nwait 1\nshow\nclick Next\nclick Next\nclick Next\nclick Prev\n"
+                            + "click CloseThemesPanel\nwait 1\nshow", "i version=103", "i lvl=1", "i CountOfThemes=3");
+        Assert.Contains("\nThemesPanel\nT0\n", shown);
+        Assert.Equal(1, PlayerPrefs.GetInt("BallThemeId"));
+        Assert.Contains("\nMainPanel\n", shown.Substring(shown.LastIndexOf("\nlevel 0")));
+        Play("click ShowThemes\nwait 1\nclick Prev\nclick Next");
+        Assert.Equal(0, PlayerPrefs.GetInt("BallThemeId"));
+    }
+
+    [Fact]
     public void OptionsSwitchSoundAndControlAndSetTheQuality()
     {
         string shown = Play("click OptionsMenu\nwait 1\nswitch SoundSwitcher\nswitch ControlSwitcher\nslide 1\n"
