@@ -183,5 +183,36 @@ public static class Program
     /// <summary>Build indexes 1 to 10: a level.</summary>
     private static void Level()
     {
+        GameObject manager = Add("UI");
+        var ui = manager.AddComponent<UI>();
+        var texts = manager.AddComponent<LocalizationLvls>();
+        Fields(ui, null, "InGame", "Pause", "Repeat", "NextLevel", "DualTouchControls", "MobileSingleStickControl",
+            "MobileTiltControlRig", "AdMobPlugin");
+        Fields(ui, ui.InGame, "CurrentLevel", "CTime", "CGold");
+        ui.CurrentLevel.text = "Level";
+        Fields(texts, ui.InGame, "Pause0");
+        Fields(texts, ui.Pause, "Pause1", "Pause2", "Continue", "Repeat0", "Return0");
+        Fields(texts, ui.Repeat, "Wasted", "Repeat1", "Return1");
+        Fields(texts, ui.NextLevel, "YouWin", "Return2");
+        Fields(ui, ui.NextLevel, "WScore", "WTime", "NLB");
+        Fields(texts, ui.NLB, "Next");
+        Fields(ui, ui.DualTouchControls, "TurnAndLookTouchpad");
+        Fields(ui, ui.MobileSingleStickControl, "MobileJoystick");
+        ui.TurnAndLookTouchpad.transform.position = new Vector3(600, 100, 0);
+        ui.MobileJoystick.transform.position = new Vector3(150, 100, 0);
+
+        GameObject ball = Add("RollerBall");
+        ball.tag = "Player";
+        ball.AddComponent<AudioSource>();
+        ball.AddComponent<Collider>();
+        for (int i = 1; i <= 3; i++)
+        {
+            Add<Image>("Achivement" + i, ui.InGame);
+            Add<Image>("WA" + i, ui.NextLevel);
+            Add<GetStar>("Star" + i).StarIndex = i;
+            Add<GetMoney>("Coin" + i);
+        }
+        Add<Finish>("Finish").WinSound = new AudioClip { name = "WinSound" };
+        Add<DeadZone>("DeadZone");
     }
 }
