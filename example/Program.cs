@@ -35,8 +35,8 @@ public static class Program
         switch (words[0])
         {
             case "click": Click(arg.Split(' ')); break;
-            case "type": Active<InputField>().text = arg; break;
-            case "slide": Active<Slider>().value = float.Parse(arg, CultureInfo.InvariantCulture); break;
+            case "type": Active<InputField>()?.text = arg; break;
+            case "slide": Active<Slider>()?.value = float.Parse(arg, CultureInfo.InvariantCulture); break;
             case "switch":
                 Switch button = Named(arg)?.GetComponent<Switch>();
                 if (button != null) button.isOn = !button.isOn;
@@ -79,7 +79,9 @@ public static class Program
 
     private static T Active<T>() where T : Component
     {
-        return Engine.Objects.Where(o => o.activeInHierarchy).Select(o => o.GetComponent<T>()).First(c => c != null);
+        T shown = Engine.Objects.Where(o => o.activeInHierarchy).Select(o => o.GetComponent<T>()).FirstOrDefault(c => c != null);
+        if (shown == null) Console.WriteLine("no " + typeof(T).Name + " shown");
+        return shown;
     }
 
     private static void Show()
