@@ -57,8 +57,7 @@ public static class Program
     /// <summary>Presses the button whose handler is the public method words[0], with its int argument.</summary>
     private static void Click(string[] words)
     {
-        foreach (MonoBehaviour script in Engine.Objects.Where(o => o.activeInHierarchy)
-                     .SelectMany(o => o.components).OfType<MonoBehaviour>().ToList())
+        foreach (MonoBehaviour script in Engine.Scripts())
         {
             MethodInfo handler = script.GetType().GetMethod(words[0], BindingFlags.Public | BindingFlags.Instance | BindingFlags.DeclaredOnly);
             if (handler == null || handler.GetParameters().Length != words.Length - 1

@@ -273,7 +273,8 @@ namespace UnityEngine
             StartNew();
         }
 
-        private static List<MonoBehaviour> Scripts()
+        /// <summary>The scripts of the active objects.</summary>
+        internal static List<MonoBehaviour> Scripts()
         {
             return Objects.Where(o => o.activeInHierarchy).SelectMany(o => o.components).OfType<MonoBehaviour>().ToList();
         }
