@@ -149,8 +149,8 @@ public class UI : MonoBehaviour
         else
             New = New + Current.Substring(1, Current.IndexOf(':') - 1);
 
-        // смотрим время
-        if (System.Convert.ToInt32(Current.Substring(Current.IndexOf(':') + 1)) > (int)timer)
+        // смотрим время; a seeded record's time of 0 means no time is saved yet
+        if (Current.EndsWith(":0") || System.Convert.ToInt32(Current.Substring(Current.IndexOf(':') + 1)) > (int)timer)
             New = New + ":" + System.Convert.ToString((int)timer);
         else
             New = New + Current.Substring(Current.IndexOf(':'));

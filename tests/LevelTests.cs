@@ -97,7 +97,7 @@ public class LevelTests
         Assert.Contains("\nsound WinSound\n", shown);
         Assert.Contains("\npref lvl=2\n", shown);
         Assert.Contains("\npref lvl2=00:0\n", shown);
-        Assert.Contains("\npref lvl1=211998:0\n", shown);
+        Assert.Contains("\npref lvl1=211998:100\n", shown);
         Assert.Contains("\nWScore text \"11998\"\n", shown);
         Assert.Contains("\nWTime text \"01:40\"\n", shown);
         Assert.Contains("\nWA2 color #00D4FFFF\n", shown);
@@ -106,12 +106,12 @@ public class LevelTests
     }
 
     [Fact]
-    public void TheRecordKeepsTheBestStarsAndTheBestScore()
+    public void TheRecordKeepsTheBestStarsScoreAndTime()
     {
-        InLevel(1, "wait 10\ntouch Finish", Save(1, "s lvl1=312000:0"));
-        Assert.Equal("314500:0", PlayerPrefs.GetString("lvl1"));
+        InLevel(1, "wait 10\ntouch Finish", Save(1, "s lvl1=312000:5"));
+        Assert.Equal("314500:5", PlayerPrefs.GetString("lvl1"));
         InLevel(1, "touch Star1\ntouch Star2\nwait 10\ntouch Finish", Save(1, "s lvl1=020000:0"));
-        Assert.Equal("220000:0", PlayerPrefs.GetString("lvl1"));
+        Assert.Equal("220000:10", PlayerPrefs.GetString("lvl1"));
     }
 
     [Fact]
