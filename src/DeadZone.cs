@@ -6,9 +6,6 @@ using UnityEngine;
 public class DeadZone : MonoBehaviour
 {
     private GameObject UI;
-	public DeadZone()
-	{
-	}
 	void OnTriggerEnter(Collider collider)
 	 {
         GameObject collidedWith = collider.gameObject;

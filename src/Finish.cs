@@ -7,9 +7,6 @@ public class Finish : MonoBehaviour
 {
     public AudioClip WinSound;
     private GameObject UI;
-	public Finish()
-	{
-	}
 	void OnTriggerEnter(Collider collider)
 	 {
         GameObject collidedWith = collider.gameObject;

@@ -2,9 +2,6 @@ using UnityEngine;
 
 public class GetMoney : MonoBehaviour
 {
-	public GetMoney()
-	{
-	}
     void OnTriggerEnter(Collider collider)
     {
         GameObject collidedWith = collider.gameObject;

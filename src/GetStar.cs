@@ -4,9 +4,6 @@ using UnityEngine.UI;
 public class GetStar : MonoBehaviour
 {
     public int StarIndex;
-	public GetStar()
-	{
-	}
     void OnTriggerEnter(Collider collider)
     {
         GameObject collidedWith = collider.gameObject;

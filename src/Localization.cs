@@ -100,7 +100,4 @@ public class Localization : MonoBehaviour
                 break;
         }
     }
-	public Localization()
-	{
-	}
 }

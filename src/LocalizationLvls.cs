@@ -7,9 +7,6 @@ using UnityEngine.UI;
 /// </summary>
 public class LocalizationLvls : MonoBehaviour
 {
-	public LocalizationLvls()
-	{
-	}
     public Text Pause0;
     public Text Pause1;
     public Text Pause2;

@@ -6,9 +6,6 @@ using UnityEngine;
 /// </summary>
 public class NextTheme : MonoBehaviour
 {
-	public NextTheme()
-	{
-	}
     public GameObject NBut;
     private GameObject tmp;
     public void Next()

@@ -7,9 +7,6 @@ public class PrevTheme : MonoBehaviour
 {
     public GameObject PBut;
     private GameObject tmp;
-	public PrevTheme()
-	{
-	}
 	void Start()
     {
     }

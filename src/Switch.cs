@@ -6,9 +6,6 @@ using UnityEngine.Events;
 /// </summary>
 public class Switch : MonoBehaviour
 {
-	public Switch()
-	{
-	}
     public UnityEvent<bool> onValueChanged = new UnityEvent<bool>();
     private bool on;
     public bool isOn

@@ -9,9 +9,6 @@ using UnityEngine.UI;
 /// </summary>
 public class UI : MonoBehaviour
 {
-	public UI()
-	{
-	}
     private AudioSource sound;
     private GameObject tmp;
     public GameObject InGame;
