@@ -15,7 +15,6 @@ public class GetStar : MonoBehaviour
             Image a = iStar.GetComponent<Image>();
 
            Color _yourColor;
-            _yourColor = new Color();
 
        Color.TryParseHexString("#00D4FFFF", out _yourColor);
 

@@ -7,7 +7,6 @@ using UnityEngine;
 public class NextTheme : MonoBehaviour
 {
     public GameObject NBut;
-    private GameObject tmp;
     public void Next()
     {
         if (PlayerPrefs.GetInt("BallThemeId") < PlayerPrefs.GetInt("CountOfThemes") - 1)

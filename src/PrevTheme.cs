@@ -6,7 +6,6 @@ using UnityEngine;
 public class PrevTheme : MonoBehaviour
 {
     public GameObject PBut;
-    private GameObject tmp;
 	void Start()
     {
     }

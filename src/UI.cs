@@ -177,7 +177,6 @@ public class UI : MonoBehaviour
             Image a = iStar.GetComponent<Image>();
 
             Color _yourColor;
-            _yourColor = new Color();
 
             Color.TryParseHexString("#00D4FFFF", out _yourColor);
 

@@ -1,6 +1,5 @@
 using System;
 using System.Collections;
-using System.Collections.Generic;
 using UnityEngine;
 using UnityEngine.UI;
 
@@ -31,7 +30,6 @@ public class mainMenuScript : MonoBehaviour {
     private int CountOfLVLs = 10;						//количество уровней
     private int CountOfThemes = 1;						// колил во тем
     private int version = 103;							// версия игры
-    private static Dictionary<string, int> j;			
 
     private void Start()
     {   
@@ -185,7 +183,6 @@ public class mainMenuScript : MonoBehaviour {
         tmp = GameObject.Find(starIndex);
         Image img = tmp.GetComponent<Image>();
         Color col;
-        col = new Color();
         Color.TryParseHexString("#00D4FFFF", out col);
         img.color = col;
     }
@@ -295,8 +292,6 @@ public class mainMenuScript : MonoBehaviour {
     {
         MainPanel.SetActive(false);
         ThemesPanel.SetActive(true);
-        int id = PlayerPrefs.GetInt("BallThemeId");
-        string name = PlayerPrefs.GetString("BallThemeName");
         T0.SetActive(true);
     }
 
@@ -327,7 +322,7 @@ public class mainMenuScript : MonoBehaviour {
                 tmp = GameObject.Find(i + "lvl");
                 tmp.SetActive(false);
             }
-            catch (Exception e) { }
+            catch (Exception) { }
             
         }
 
@@ -343,7 +338,7 @@ public class mainMenuScript : MonoBehaviour {
                     tmp.SetActive(false);
                     SetStarsForLVL(i);
                 }
-                catch (Exception e) { }
+                catch (Exception) { }
             }
         }
     }
