@@ -12,13 +12,13 @@ public class GetStar : MonoBehaviour
             // An HUD icon named "Achivement" plus StarIndex must exist; it is recoloured to show
             // the star was taken.
             GameObject iStar = GameObject.Find("Achivement" + System.Convert.ToString(StarIndex));
-            Image a = iStar.GetComponent<Image>();
+            Image starImage = iStar.GetComponent<Image>();
 
-           Color _yourColor;
+            Color starColor;
 
-       Color.TryParseHexString("#00D4FFFF", out _yourColor);
+            Color.TryParseHexString("#00D4FFFF", out starColor);
 
-         a.color =_yourColor ;
+            starImage.color = starColor;
 
             // Counted per attempt; UI resets this value and reads it when the level is finished.
             PlayerPrefs.SetInt("CountOfStars", PlayerPrefs.GetInt("CountOfStars") + 1);

@@ -174,13 +174,13 @@ public class UI : MonoBehaviour
         for (int i = 1; i <= PlayerPrefs.GetInt("CountOfStars"); i++)
         {
             GameObject iStar = GameObject.Find("WA" + System.Convert.ToString(i));
-            Image a = iStar.GetComponent<Image>();
+            Image starImage = iStar.GetComponent<Image>();
 
-            Color _yourColor;
+            Color starColor;
 
-            Color.TryParseHexString("#00D4FFFF", out _yourColor);
+            Color.TryParseHexString("#00D4FFFF", out starColor);
 
-            a.color = _yourColor;
+            starImage.color = starColor;
         }
         // Cleared once the results have been shown, so the next attempt starts from zero.
         PlayerPrefs.DeleteKey("CountOfStars");

@@ -28,7 +28,7 @@ public class mainMenuScript : MonoBehaviour {
     private GameObject tmp;								//для переменных
 
     private int CountOfLVLs = 10;						//количество уровней
-    private int CountOfThemes = 1;						// колил во тем
+    private int CountOfThemes = 1;						// количество тем
     private int version = 103;							// версия игры
 
     private void Start()
@@ -60,10 +60,10 @@ public class mainMenuScript : MonoBehaviour {
         PlayerPrefs.DeleteKey("CountOfStars");
 
         tmp = GameObject.Find("Slider");
-        Slider quableSlider = tmp.GetComponent<Slider>();
+        Slider qualitySlider = tmp.GetComponent<Slider>();
         // Start only moves the slider here. The quality level itself is applied in
         // GraphicsChanged.
-        quableSlider.value = PlayerPrefs.GetInt("quality");
+        qualitySlider.value = PlayerPrefs.GetInt("quality");
         
         // WaitForSeconds runs on scaled time, so if the previous scene left timeScale at 0, every
         // delayed panel change and level load here would never resume.
@@ -102,14 +102,14 @@ public class mainMenuScript : MonoBehaviour {
         if (PlayerPrefs.GetInt("control") == 0)
         {
             tmp = GameObject.Find("ControlSwitcher");
-            Switch soundSwitcher = tmp.GetComponent<Switch>();
-            soundSwitcher.isOn = true;
+            Switch controlSwitcher = tmp.GetComponent<Switch>();
+            controlSwitcher.isOn = true;
         }
         else
         {
             tmp = GameObject.Find("ControlSwitcher");
-            Switch soundSwitcher = tmp.GetComponent<Switch>();
-            soundSwitcher.isOn = false;
+            Switch controlSwitcher = tmp.GetComponent<Switch>();
+            controlSwitcher.isOn = false;
         }
 
         // Panels are turned off only after every GameObject.Find above has run, because Find does
@@ -182,9 +182,9 @@ public class mainMenuScript : MonoBehaviour {
     {
         tmp = GameObject.Find(starIndex);
         Image img = tmp.GetComponent<Image>();
-        Color col;
-        Color.TryParseHexString("#00D4FFFF", out col);
-        img.color = col;
+        Color starColor;
+        Color.TryParseHexString("#00D4FFFF", out starColor);
+        img.color = starColor;
     }
 
     // корутины для панелей и загрузки уровней    
