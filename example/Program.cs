@@ -38,8 +38,8 @@ public static class Program
             case "type": Active<InputField>()?.text = arg; break;
             case "slide": Active<Slider>()?.value = float.Parse(arg, CultureInfo.InvariantCulture); break;
             case "switch":
-                Switch button = Named(arg)?.GetComponent<Switch>();
-                if (button != null) button.isOn = !button.isOn;
+                Switch switcher = Named(arg)?.GetComponent<Switch>();
+                if (switcher != null) switcher.isOn = !switcher.isOn;
                 break;
             case "escape": key = KeyCode.Escape; break;
             case "wait": frames = (int)Math.Round(double.Parse(arg, CultureInfo.InvariantCulture) * 60); break;
